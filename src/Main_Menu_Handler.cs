@@ -18,5 +18,7 @@ public class Main_Menu_Handler : MonoBehaviour {
 	
 	public void SoundToggle()
 	{
+		// The global volume lasts across level loads: 1 on, 0 off.
+		AudioListener.volume = AudioListener.volume == 0 ? 1 : 0;
 	}
 }
