@@ -133,13 +133,13 @@ public static class Program {
 		return (said == null ? "" : said + "; ") + Status ();
 	}
 
-	static string Frames (int n) {
-		for (int i = 0; i < n; i++) {
+	static string Frames (int n, Action contact = null) {
+		for (int i = 0; i < n; i++) Application.Frame (() => {
+			contact?.Invoke ();
 			// The host's physics: what has risen to the TopCollider meets it.
 			if (Top) foreach (var c in Object.FindObjectsOfType<Collider2D> ())
 				if (c != Top && c.transform.position.y >= Top.transform.position.y) c.gameObject.SendMessage ("OnTriggerEnter2D", Top);
-			Application.Frame ();
-		}
+		});
 		return null;
 	}
 
@@ -163,12 +163,11 @@ public static class Program {
 		return null;
 	}
 
-	// A contact comes in a frame: the player runs into the object, then that frame runs.
+	// A frame in which the player runs into the object.
 	static string Touch (string tag) {
 		if (!Player) return "no player";
 		var other = Object.FindObjectsOfType<Collider2D> ().FirstOrDefault (c => c.tag == tag) ?? Make (tag, 0, 0, tag).AddComponent<Collider2D> ();
-		Player.gameObject.SendMessage ("OnTriggerEnter2D", other);
-		return Frames (1);
+		return Frames (1, () => Player.gameObject.SendMessage ("OnTriggerEnter2D", other));
 	}
 
 	static string OnOff (bool on) => on ? "on" : "off";

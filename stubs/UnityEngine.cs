@@ -37,8 +37,8 @@ public class Object {
 }
 
 public class GameObject : Object {
-	internal static List<GameObject> level = new List<GameObject> ();
-	internal List<Component> components = new List<Component> ();
+	internal static List<GameObject> level = new ();
+	internal List<Component> components = new ();
 	public string name;
 	public string tag = "Untagged";
 	public Transform transform { get; }
@@ -96,6 +96,10 @@ public class Component : Object {
 		Send ("OnEnable");
 	}
 
+	internal void Start () {
+		if (!started) { started = true; Send ("Start"); }
+	}
+
 	internal Component Clone (GameObject g) {
 		var c = (Component) MemberwiseClone ();
 		c.gameObject = g;
@@ -106,9 +110,9 @@ public class Component : Object {
 
 public class Transform : Component {
 	public Vector3 position;
-	public Vector3 localScale = new Vector3 (1, 1, 1);
+	public Vector3 localScale = new (1, 1, 1);
 
-	public void Translate (Vector3 v) => position = new Vector3 (position.x + v.x, position.y + v.y, position.z + v.z);
+	public void Translate (Vector3 v) => position = new (position.x + v.x, position.y + v.y, position.z + v.z);
 }
 
 public class Behaviour : Component {
@@ -129,7 +133,7 @@ public class Rigidbody2D : Component {
 }
 
 public class Animator : Behaviour {
-	public HashSet<string> triggers = new HashSet<string> ();
+	public HashSet<string> triggers = new ();
 	public void SetTrigger (string name) => triggers.Add (name);
 	public void ResetTrigger (string name) => triggers.Remove (name);
 }
@@ -145,7 +149,7 @@ public static class AudioListener {
 }
 
 public class Camera : Behaviour {
-	public Rect rect = new Rect (0, 0, 1, 1);
+	public Rect rect = new (0, 0, 1, 1);
 	public float orthographicSize = 5;
 
 	public static Camera main => FindObjectsOfType<Camera> ().FirstOrDefault (c => c.tag == "MainCamera");
@@ -154,7 +158,7 @@ public class Camera : Behaviour {
 	public Vector3 WorldToScreenPoint (Vector3 p) {
 		float k = Screen.height / (2 * orthographicSize);
 		Vector3 o = transform.position;
-		return new Vector3 ((p.x - o.x) * k + Screen.width / 2f, (p.y - o.y) * k + Screen.height / 2f, p.z - o.z);
+		return new ((p.x - o.x) * k + Screen.width / 2f, (p.y - o.y) * k + Screen.height / 2f, p.z - o.z);
 	}
 }
 
@@ -167,9 +171,9 @@ public static class Application {
 	// Set by Quit, for the host to end.
 	public static bool quitting;
 	// The host's level builders, by index.
-	public static Dictionary<int, Action> levels = new Dictionary<int, Action> ();
+	public static Dictionary<int, Action> levels = new ();
 	internal static bool building;
-	internal static List<(MonoBehaviour behaviour, string method, float at)> invokes = new List<(MonoBehaviour, string, float)> ();
+	internal static List<(MonoBehaviour behaviour, string method, float at)> invokes = new ();
 
 	public static void Quit () => quitting = true;
 
@@ -184,12 +188,15 @@ public static class Application {
 		foreach (var g in GameObject.level.ToList ()) if (g.activeSelf) g.Activate ();
 	}
 
-	// One frame: Start and Update, LateUpdate, the bodies' moves, the due Invoke calls, then what was destroyed goes.
-	public static void Frame () {
+	// One frame: Start, the host's physics (its contacts), Update, LateUpdate, the bodies' moves,
+	// the due Invoke calls, then what was destroyed goes.
+	public static void Frame (Action physics) {
 		Time.deltaTime = Time.timeScale / 60f;
 		Time.time += Time.deltaTime;
+		foreach (var c in Object.Live ()) c.Start ();
+		physics ();
 		foreach (var c in Object.Live ()) {
-			if (!c.started) { c.started = true; c.Send ("Start"); }
+			c.Start ();
 			c.Send ("Update");
 		}
 		foreach (var c in Object.Live ()) c.Send ("LateUpdate");
@@ -210,27 +217,27 @@ public enum KeyCode { LeftArrow, RightArrow, Escape }
 
 public static class Input {
 	// The keys the host holds down.
-	public static HashSet<KeyCode> held = new HashSet<KeyCode> ();
+	public static HashSet<KeyCode> held = new ();
 	public static bool GetKey (KeyCode key) => held.Contains (key);
 }
 
 public static class PlayerPrefs {
-	static Dictionary<string, int> ints = new Dictionary<string, int> ();
+	static Dictionary<string, int> ints = new ();
 	public static int GetInt (string key) => ints.GetValueOrDefault (key);
 	public static void SetInt (string key, int value) => ints[key] = value;
 }
 
 public static class Random {
-	static System.Random random = new System.Random ();
+	static System.Random random = new ();
 	public static int Range (int min, int max) => random.Next (min, max);
 }
 
 public record struct Vector2 (float x, float y) {
-	public static readonly Vector2 up = new Vector2 (0, 1), right = new Vector2 (1, 0), zero;
-	public static Vector2 operator + (Vector2 a, Vector2 b) => new Vector2 (a.x + b.x, a.y + b.y);
-	public static Vector2 operator * (Vector2 v, float f) => new Vector2 (v.x * f, v.y * f);
+	public static readonly Vector2 up = new (0, 1), right = new (1, 0), zero;
+	public static Vector2 operator + (Vector2 a, Vector2 b) => new (a.x + b.x, a.y + b.y);
+	public static Vector2 operator * (Vector2 v, float f) => new (v.x * f, v.y * f);
 	public static Vector2 operator - (Vector2 v) => v * -1;
-	public static implicit operator Vector3 (Vector2 v) => new Vector3 (v.x, v.y, 0);
+	public static implicit operator Vector3 (Vector2 v) => new (v.x, v.y, 0);
 }
 
 public record struct Vector3 (float x, float y, float z);
