@@ -96,7 +96,7 @@ public class Component : Object {
 		Send ("OnEnable");
 	}
 
-	internal void Start () {
+	internal void StartOnce () {
 		if (!started) { started = true; Send ("Start"); }
 	}
 
@@ -193,10 +193,10 @@ public static class Application {
 	public static void Frame (Action physics) {
 		Time.deltaTime = Time.timeScale / 60f;
 		Time.time += Time.deltaTime;
-		foreach (var c in Object.Live ()) c.Start ();
+		foreach (var c in Object.Live ()) c.StartOnce ();
 		physics ();
 		foreach (var c in Object.Live ()) {
-			c.Start ();
+			c.StartOnce ();
 			c.Send ("Update");
 		}
 		foreach (var c in Object.Live ()) c.Send ("LateUpdate");
