@@ -9,12 +9,12 @@ public class InGameUiHandler : MonoBehaviour {
 	public UIButton RightButton;
 	public UIButton LeftButton;
 	public UILabel  score;
-	Player_Move playerMOve;
+	Player_Move playerMove;
 	Game_Controller gameController;
 	
 	void Awake()
 	{
-		playerMOve = FindObjectOfType<Player_Move> ();
+		playerMove = FindObjectOfType<Player_Move> ();
 		gameController = FindObjectOfType<Game_Controller> ();
 
 	}
@@ -27,12 +27,12 @@ public class InGameUiHandler : MonoBehaviour {
 		// same frame.
 		if (RightButton.state == UIButtonColor.State.Pressed)
 		{
-			playerMOve.goRight();
+			playerMove.goRight();
 		}
 		
 		if (LeftButton.state == UIButtonColor.State.Pressed)
 		{
-			playerMOve.goLeft();
+			playerMove.goLeft();
 		}
 	}
 	void ScoreUpdate()
