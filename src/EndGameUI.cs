@@ -22,7 +22,6 @@ public class EndGameUI : MonoBehaviour {
 				highscore.text = gameControl.Score.ToString();
 				score.text = gameControl.Score.ToString ();
 			}else{
-				gameControl.Score.ToString();
 				highscore.text = PlayerPrefs.GetInt ("highscore").ToString();
 			}	
 		}else{
