@@ -33,7 +33,7 @@ public class Game_Controller : MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {
-		if (Input.GetKey (KeyCode.Escape)) {
+		if (Input.GetKey (KeyCode.Escape) && player) {
 			Time.timeScale = 0f; 
 			NGUITools.SetActive (PopUp,true);
 			audio.Stop ();
