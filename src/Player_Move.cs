@@ -6,6 +6,7 @@ public class Player_Move : MonoBehaviour {
 	private Rigidbody2D player;
 	public Animator anim;
 	private Game_Controller Game;
+	private InGameUiHandler buttons;
 	//Check a Player's Current Behaviour
 	public PlayerState state = PlayerState.Idle;
 	
@@ -18,6 +19,7 @@ public class Player_Move : MonoBehaviour {
 
 		//Use Game_Controller
 		Game = (Game_Controller) FindObjectOfType(typeof(Game_Controller));
+		buttons = FindObjectOfType<InGameUiHandler> ();
 	}
 
 	// Update is called once per frame
@@ -36,7 +38,7 @@ public class Player_Move : MonoBehaviour {
 			goRight();
 		}else if(Input.GetKey(KeyCode.LeftArrow)){
 			goLeft();
-		}else{
+		}else if(buttons.RightButton.state != UIButtonColor.State.Pressed && buttons.LeftButton.state != UIButtonColor.State.Pressed){
 			// Idle is set and Run cleared so a stale trigger cannot restart the run animation.
 			state = PlayerState.Idle;
 			anim.SetTrigger("Idle");

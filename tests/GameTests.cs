@@ -73,7 +73,9 @@ public class GameTests {
 		var s = Do ("hold RightButton", "frames 5");
 		Assert.Equal (("movingRight", "0.4", "[Run]", "0"), (s["state"], s["facing"], s["triggers"], s["score"]));
 		Assert.True (float.Parse (s["vx"]) > 0);
-		s = Do ("release RightButton", "hold LeftButton", "frames 2");
+		// As with the keys, only a cleared velocity is negative after one push left.
+		Assert.True (float.Parse (Do ("release RightButton", "hold LeftButton", "frames 1")["vx"]) < 0);
+		s = Do ("frames 1");
 		Assert.Equal (("movingLeft", "-0.4"), (s["state"], s["facing"]));
 	}
 
@@ -137,6 +139,8 @@ public class GameTests {
 		var s = Do ("touch Finish");
 		Assert.Equal (("gone", "gone", "off", "off"), (s["player"], s["popup"], s["music"], s["endMusic"]));
 		float[] ys = PlatformYs ();
+		// Escape after the death pauses nothing.
+		Assert.Equal ("1", Do (Pause)["timeScale"]);
 		Assert.Equal ("off", Do ("frames 4")["endMusic"]);
 		Assert.Equal ("on", Do ("frames 4")["endMusic"]);
 		Assert.DoesNotContain ("endScore", Do ("frames 58").Keys);
